@@ -24,17 +24,24 @@ namespace VeldeFen.Library.Tests
 
         public void Dispose() => Host.Reset();
 
-        /// <summary>Adds a component and sets its fields before Awake, as a scene would.</summary>
-        protected static T Make<T>(Transform parent = null, params object[] fields) where T : Component
+        protected static T Inactive<T>(Transform parent = null) where T : Component
         {
             var go = new GameObject(typeof(T).Name);
             go.SetActive(false);
             go.transform.SetParent(parent);
-            T component = go.AddComponent<T>();
+            return go.AddComponent<T>();
+        }
+
+        /// <summary>Adds a component and sets its fields before Awake, as a scene would.</summary>
+        protected static T Make<T>(Transform parent = null, params object[] fields) where T : Component
+        {
+            T component = Inactive<T>(parent);
             for (int i = 0; i < fields.Length; i += 2) Host.SetField(component, (string)fields[i], fields[i + 1]);
-            go.SetActive(true);
+            component.gameObject.SetActive(true);
             return component;
         }
+
+        protected static void Near(Vector2 expected, Vector2 actual) => Assert.True(expected == actual, $"expected {expected}, got {actual}");
 
         protected static TextMeshProUGUI Label(Transform parent) => Make<TextMeshProUGUI>(parent);
 
