@@ -140,7 +140,7 @@ namespace UnityEngine
         public float fieldOfView = 60f;
 
         /// <summary>The first enabled camera tagged "MainCamera".</summary>
-        public static Camera main => Object.Live.OfType<Camera>().FirstOrDefault(c => c.isActiveAndEnabled && c.CompareTag("MainCamera"));
+        public static Camera main => Object.Live.OfType<Camera>().FirstOrDefault(c => c.live && c.CompareTag("MainCamera"));
 
         /// <summary>Pixels from the bottom-left of the screen; z is the depth in front of the camera.</summary>
         public Vector3 WorldToScreenPoint(Vector3 position)

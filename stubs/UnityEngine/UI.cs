@@ -28,8 +28,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) => listeners.Add(call);
 
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
-
         public void Invoke()
         {
             foreach (UnityAction call in listeners.ToArray()) call();
@@ -42,8 +40,6 @@ namespace UnityEngine.Events
         private readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-
-        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
 
         public void Invoke(T0 arg0)
         {
@@ -61,16 +57,6 @@ namespace UnityEngine.EventSystems
     public interface IMoveHandler : IEventSystemHandler
     {
         void OnMove(AxisEventData eventData);
-    }
-
-    public interface IPointerClickHandler : IEventSystemHandler
-    {
-        void OnPointerClick(PointerEventData eventData);
-    }
-
-    public interface ISubmitHandler : IEventSystemHandler
-    {
-        void OnSubmit(BaseEventData eventData);
     }
 
     public class BaseEventData
@@ -138,8 +124,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string path { get; internal set; }
-
-        public string name => Path.GetFileNameWithoutExtension(path);
     }
 
     /// <summary>
@@ -204,7 +188,7 @@ namespace TMPro
     /// A click or a submit shows the list: the inactive template is copied, active, under the
     /// dropdown, and its item (the object holding itemText) is copied once per option.
     /// </summary>
-    public class TMP_Dropdown : Selectable, IPointerClickHandler, ISubmitHandler
+    public class TMP_Dropdown : Selectable
     {
         [Serializable]
         public class OptionData
