@@ -69,6 +69,12 @@ namespace VeldeFen.Library.Debug
     
         private void LateUpdate()
         {
+            // A destroyed target hides the label until the next call.
+            if (followTransform == null)
+            {
+                gameObject.SetActive(false);
+                return;
+            }
             // Runs after movement updates so the label tracks the target's final position this
             // frame.
             textObject.rectTransform.anchoredPosition = PositionConverter.GetViewPosition(followTransform.position + offset, 1.0f);

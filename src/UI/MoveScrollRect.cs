@@ -108,7 +108,7 @@ namespace VeldeFen.Library.UI
                 if (lower >= normalizedPosition.x) return new Vector2(lower, 0);
                 return normalizedPosition;
             }
-            else if(moveDirection < 0.5f)
+            else if(moveDirection < -0.5f)
             {
                 if (upper <= normalizedPosition.x) return new Vector2(upper, 0);
                 return normalizedPosition;

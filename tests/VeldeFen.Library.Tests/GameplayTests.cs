@@ -110,6 +110,10 @@ namespace VeldeFen.Library.Tests
             DebugDrawText.DrawTextOnObject(target, "mp", new Vector2(), 12);
             Assert.Single(Resources.FindObjectsOfTypeAll<Canvas>());
             Assert.Equal("mp", text.text);
+
+            UnityEngine.Object.Destroy(target.gameObject);
+            Host.Frame(0.1f);
+            Assert.False(text.gameObject.activeSelf);
         }
 
         [Fact]

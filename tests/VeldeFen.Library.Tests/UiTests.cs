@@ -68,7 +68,7 @@ namespace VeldeFen.Library.Tests
         public void BuildsAScenesMenuAndLoadsTheChosenScene()
         {
             SceneUtility.scenesInBuild.Clear();
-            SceneUtility.scenesInBuild.AddRange(new[] { "Assets/Scenes/Act1/Intro.unity", "Assets/Other/Menu.unity", "Assets/Scenes/Act1/Fight.unity", "Assets/Scenes/Loose.unity", "Assets/Scenes/Act2/End.unity" });
+            SceneUtility.scenesInBuild.AddRange(new[] { "Assets/Scenes/Act1/Intro.unity", "Assets/Other/Menu.unity", "Assets/Scenes/Act1/Fight.unity", "Assets/Scenes/Loose.unity", "Assets/Scenes/Act2/End.unity", "Assets/Scenes/Act2/Night/Camp.unity" });
             var button = Inactive<Button>();
             Label(button.transform);
             var collection = Inactive<ScenesCollection>();
@@ -83,13 +83,13 @@ namespace VeldeFen.Library.Tests
 
             ScenesCollection[] collections = scenes.GetComponentsInChildren<ScenesCollection>();
             Assert.Equal(new[] { "Act1", "Intro", "Fight" }, collections[0].GetComponentsInChildren<TextMeshProUGUI>().Select(l => l.text));
-            Assert.Equal(new[] { "Act2", "End" }, collections[1].GetComponentsInChildren<TextMeshProUGUI>().Select(l => l.text));
+            Assert.Equal(new[] { "Act2", "End", "Camp" }, collections[1].GetComponentsInChildren<TextMeshProUGUI>().Select(l => l.text));
             Assert.Equal(2, collections.Length);
 
-            collections[0].GetComponentsInChildren<Button>()[1].onClick.Invoke();
+            collections[1].GetComponentsInChildren<Button>()[1].onClick.Invoke();
             Assert.False(menu.gameObject.activeSelf);
             Host.Frame(0.1f);
-            Assert.Equal("Assets/Scenes/Act1/Fight.unity", SceneManager.GetActiveScene().path);
+            Assert.Equal("Assets/Scenes/Act2/Night/Camp.unity", SceneManager.GetActiveScene().path);
         }
 
         /// <summary>The caller's part: a subclass that fills the options.</summary>

@@ -26,8 +26,8 @@ namespace VeldeFen.Library.UI.Scenes
                 collectionOfScenes.SetTitle(entry.Key);
                 foreach (var scene in entry.Value)
                 {
-                    // The label drops .unity; the click loads by path, then hides this menu.
-                    collectionOfScenes.AddChapter(scene.Replace(".unity", ""), () =>
+                    // The label is the file name without .unity; the click loads by path, then hides this menu.
+                    collectionOfScenes.AddChapter(scene.Substring(scene.LastIndexOf('/') + 1).Replace(".unity", ""), () =>
                     {
                         SceneManager.LoadScene(scenesFolder + entry.Key + "/" + scene);
                         gameObject.SetActive(false);
@@ -60,8 +60,8 @@ namespace VeldeFen.Library.UI.Scenes
                             scenes = new List<string>();
                             listOfScenes[scenePathFolders[0]] = scenes;
                         }
-                        // Deeper nesting keeps only the first folder and the file name.
-                        scenes.Add(scenePathFolders[scenePathFolders.Length-1]);
+                        // Deeper nesting keeps the folders below the first one with the file name.
+                        scenes.Add(scenePath.Substring(scenePathFolders[0].Length + 1));
                     }
                 }
             }
