@@ -87,7 +87,7 @@ namespace VeldeFen.Library.Debug
             // rotated plane.
             up.SetFromToRotation(Vector3.up, planeUp);
 
-			var a = 0.017453292f * from;
+			var a = Mathf.Deg2Rad * from;
 			var start = center;
 			var first = start + up * new Vector3(radius * Mathf.Cos(a), 0f, radius * Mathf.Sin(a));
 
@@ -98,7 +98,7 @@ namespace VeldeFen.Library.Debug
 			// 20, then a closing segment to 25.
 			while (i < to)
 			{
-				a = 0.017453292f * i;
+				a = Mathf.Deg2Rad * i;
 				var p = start;
 				p += up * new Vector3(radius * Mathf.Cos(a), 0f, radius * Mathf.Sin(a));
 				UnityEngine.Debug.DrawLine(first, p, color, duration);
@@ -107,7 +107,7 @@ namespace VeldeFen.Library.Debug
 			}
 			// If to is not greater than from plus 10, the loop is skipped and only this single
 			// chord from "from" to "to" is drawn.
-			a = 0.017453292f * to;
+			a = Mathf.Deg2Rad * to;
 			start = center + up * new Vector3(radius * Mathf.Cos(a), 0f, radius * Mathf.Sin(a));
 			UnityEngine.Debug.DrawLine(first, start, color, duration);
 		}
