@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using System;
 
 namespace VeldeFen.Library.UI
 {
@@ -22,7 +21,7 @@ namespace VeldeFen.Library.UI
 
         protected virtual void Awake()
         {
-            dropdown.OnShow += new Action(OnShow);
+            dropdown.OnShow += OnShow;
         }
 
         private void OnShow()
@@ -37,7 +36,7 @@ namespace VeldeFen.Library.UI
                     // Indices follow child order, which needs to match option order for
                     // dropdown.value to line up.
                     moveButtons[i].SetIndex(i);
-                    moveButtons[i].OnMove += new Action<int, Vector2>(OnMoveButton);
+                    moveButtons[i].OnMove += OnMoveButton;
                 }
                 childCount = moveButtons.Length;
                 scrollRect = GetComponentInChildren<MoveScrollRect>();
