@@ -67,16 +67,16 @@ namespace VeldeFen.Library.Localization
         /// <summary>
         /// Each line holds key=value and lines are split on '\n'. Trim strips any trailing '\r'.
         /// </summary>
-        private void LoadLocalizedText(TextAsset currentLanguage)
+        private void LoadLocalizedText(TextAsset languageFile)
         {
             localizedText = new Dictionary<string, string>();
             
-            if(currentLanguage == null)
+            if(languageFile == null)
             {
                 return;
             }
             
-            string[] lines = currentLanguage.ToString().Split('\n');
+            string[] lines = languageFile.ToString().Split('\n');
             
             for(int i = 0; i < lines.Length; ++i)
             {
