@@ -18,11 +18,6 @@ namespace VeldeFen.Library.Localization
             {
                 lock (_LOCK)
                 {
-                    if (_INSTANCE != null)
-                    {
-                        return _INSTANCE;
-                    }
-                    
                     if (_INSTANCE == null)
                     {
                         GameObject handler = new GameObject();
